@@ -17,6 +17,21 @@ public class ShakeMode : MonoBehaviour {
     // Use this for initialization
     void Start () {
         vestShake = GetComponentsInChildren<ForceVestRef>();
+        PortControl.Instance.OnUUIDIsTrue += delegate (string respond)
+        {
+            str_respond = respond;
+
+        };
+        PortControl.Instance.OnUUIDIsFalse += delegate (string respond)
+        {
+            str_respond = respond;
+
+        };
+        
+        PortControl.Instance.OnUuidFail += (respond, uuid) => {
+            Debug.Log(uuid);
+            str_respond = respond;
+        };
 
 	}
 
@@ -130,23 +145,6 @@ public class ShakeMode : MonoBehaviour {
         {
             
             str_respond = string.Empty;
-            // Each click adds another handler set without removing old ones, so later replies run
-            // every earlier handler.
-            PortControl.Instance.OnUUIDIsTrue += delegate (string respond)
-            {
-                str_respond = respond;
-
-            };
-            PortControl.Instance.OnUUIDIsFalse += delegate (string respond)
-            {
-                str_respond = respond;
-
-            };
-            
-            PortControl.Instance.OnUuidFail += (respond, uuid) => {
-                Debug.Log(uuid);
-                str_respond = respond;
-            };
             PortControl.Instance.UUIDToserver();
         }
         // Shows the last reply from the UUID check.
