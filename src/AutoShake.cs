@@ -26,7 +26,8 @@ public class AutoShake : MonoBehaviour {
     }
     public void TakeShake()
     {
-        // Repeats every 0.03 s; calling again while a shake runs adds a second repeat.
+        // Repeats every 0.03 s; calling again while a shake runs replaces its repeat.
+        CancelInvoke("Shake");
         InvokeRepeating("Shake", 0, 0.03f);
 
     }
