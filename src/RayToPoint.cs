@@ -27,10 +27,10 @@ public class RayToPoint : MonoBehaviour {
             if (Physics.Raycast(ray, out hit))
             {
 
-                ForceVestRef forceType = hit.collider.gameObject.GetComponent<ForceVestRef>();
-                if (forceType != null)
+                ForceVestRef vestRef = hit.collider.gameObject.GetComponent<ForceVestRef>();
+                if (vestRef != null)
                 {
-                    forceType.OnImpacted();
+                    vestRef.OnImpacted();
                 }
             }
         }
