@@ -35,7 +35,7 @@ public class AutoRotate : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler
     /// Nothing shown starts this coroutine; once started it never ends and keeps the grab offset so
     /// the object follows the mouse.
     /// </summary>
-    IEnumerator Countdown()
+    IEnumerator FollowMouse()
     {
         Vector3 ScreenSpace = Camera.main.WorldToScreenPoint(transform.position);
         // Reusing the object's screen depth keeps the drag on a plane parallel to the screen.
