@@ -45,8 +45,7 @@ public class AutoRotate : MonoBehaviour,IPointerEnterHandler,IPointerExitHandler
         {
             Debug.Log(Time.deltaTime);
             Vector3 curScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, ScreenSpace.z);
-            Vector3 CurPosition = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
-            transform.position = CurPosition;
+            transform.position = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
             yield return 0;
         }
     }
