@@ -97,7 +97,7 @@ public class ShakeMode : MonoBehaviour {
     /// </summary>
     IEnumerator RangShake()
     {
-        List<int> myList = new List<int>();
+        List<int> shaken = new List<int>();
 
         // i only grows on a new index, so the loop retries repeats and ends after vestShake.Length
         // distinct hits; with no spots it ends at once.
@@ -106,9 +106,9 @@ public class ShakeMode : MonoBehaviour {
             int number = UnityEngine.Random.Range(0, vestShake.Length);
 
 
-            if (!myList.Contains(number))
+            if (!shaken.Contains(number))
             {
-                myList.Add(number);
+                shaken.Add(number);
                 vestShake[number].OnImpacted();
 
                 Debug.Log(vestShake[number]);
